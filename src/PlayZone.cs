@@ -348,6 +348,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         if (Global.Data.roleData.TaskDataList != null)
         {
             int maxTaskID = -1;
+            int maxDbID = -1;
             foreach (TaskData taskData in Global.Data.roleData.TaskDataList)
             {
                 if (Global.GetTaskClassByID(taskData.DoingTaskID) == 0)
@@ -357,13 +358,13 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     if (maxTaskID <= 0)
                     {
                         maxTaskID = taskData.DoingTaskID;
+                        maxDbID = taskData.DbID;
                     }
                     else if (taskData.DoingTaskID > maxTaskID)
                     {
-                        // When a higher ID appears, the abandon call passes this entry's DbID
-                        // together with the earlier maximum ID.
-                        GameInstance.Game.SpriteAbandonTask(taskData.DbID, maxTaskID);
+                        GameInstance.Game.SpriteAbandonTask(maxDbID, maxTaskID);
                         maxTaskID = taskData.DoingTaskID;
+                        maxDbID = taskData.DbID;
                     }
                     else
                     {
@@ -635,8 +636,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     private void CalcViewRegion()
     {
         int roleX = (int)LeaderInfo.LeaderPos.x;
-        // Takes the leader's y position, although the hit points are compared on z.
-        int RoleY = (int)LeaderInfo.LeaderPos.y;
+        int RoleY = (int)LeaderInfo.LeaderPos.z;
 
         List<Point> viewPoints = new List<Point>();
 

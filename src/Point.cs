@@ -1,0 +1,14 @@
+namespace HSGameEngine.Drawing
+{
+    public struct Point
+    {
+        public int X;
+        public int Y;
+
+        public Point(int x, int y)
+        {
+            X = x;
+            Y = y;
+        }
+    }
+}
