@@ -46,16 +46,7 @@ public static class Program
 
     private static void Frame(float seconds, KeyCode key = KeyCode.None, string click = null, string field = null, string text = null)
     {
-        Host.Key = key;
-        if (null != click)
-        {
-            Host.Clicks.Add(click);
-        }
-        if (null != field)
-        {
-            Host.Typed[field] = text;
-        }
-        Host.RunFrame(seconds);
+        Host.RunFrame(seconds, key, click, field, text);
         Console.WriteLine("panel: " + string.Join(" | ", Host.Drawn));
     }
 }

@@ -231,7 +231,7 @@ namespace UnityEngine
         }
     }
 
-    // Unity's part: runs one frame at a time, with the key, clicks and typing given for that frame.
+    // Unity's part: runs one frame at a time, with the key, click and typing given for that frame.
     public static class Host
     {
         public static KeyCode Key;
@@ -240,8 +240,17 @@ namespace UnityEngine
         public static string ControlName;
         public static List<string> Drawn = new List<string>();
 
-        public static void RunFrame(float seconds)
+        public static void RunFrame(float seconds, KeyCode key = KeyCode.None, string click = null, string field = null, string text = null)
         {
+            Key = key;
+            if (null != click)
+            {
+                Clicks.Add(click);
+            }
+            if (null != field)
+            {
+                Typed[field] = text;
+            }
             Time.fixedTime += seconds;
             Drawn.Clear();
             foreach (string message in new string[] { "Update", "OnGUI" })

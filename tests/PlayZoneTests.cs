@@ -27,28 +27,14 @@ public class PlayZoneTests
         Global.Data.roleData = role;
         new GameObject("Main Camera").AddComponent<Camera>().transform.localPosition = new Vector3(3.5f, 20f, 3.5f);
         zone = new GameObject("PlayZone").AddComponent<PlayZone>();
-        Frame(1f);
-    }
-
-    private static void Frame(float seconds = 0.3f, KeyCode key = KeyCode.None, string click = null, string field = null, string text = null)
-    {
-        Host.Key = key;
-        if (null != click)
-        {
-            Host.Clicks.Add(click);
-        }
-        if (null != field)
-        {
-            Host.Typed[field] = text;
-        }
-        Host.RunFrame(seconds);
+        Host.RunFrame(1f);
     }
 
     private static void OpenPanel(int panelIndex)
     {
         for (int i = 0; i < panelIndex; i++)
         {
-            Frame(key: KeyCode.F1);
+            Host.RunFrame(0.3f, KeyCode.F1);
         }
     }
 
@@ -57,13 +43,13 @@ public class PlayZoneTests
     {
         for (int panel = 1; panel <= 4; panel++)
         {
-            Frame(key: KeyCode.F1);
+            Host.RunFrame(0.3f, KeyCode.F1);
             Assert.Equal("Panel " + panel, Host.Drawn[0]);
         }
-        Frame(key: KeyCode.F1);
+        Host.RunFrame(0.3f, KeyCode.F1);
         Assert.Empty(Host.Drawn);
-        Frame(key: KeyCode.F1);
-        Frame(0.1f, KeyCode.F1);
+        Host.RunFrame(0.3f, KeyCode.F1);
+        Host.RunFrame(0.1f, KeyCode.F1);
         Assert.Equal("Panel 1", Host.Drawn[0]);
     }
 
@@ -71,9 +57,9 @@ public class PlayZoneTests
     public void PanelListsNPCAndMonsterIDsFromStartID()
     {
         OpenPanel(1);
-        Frame(click: "NPC IDs", field: "NPCID", text: "101 9");
+        Host.RunFrame(0.3f, click: "NPC IDs", field: "NPCID", text: "101 9");
         Assert.Contains("101 105 ", Host.Drawn);
-        Frame(click: "Monster IDs", field: "NPCID", text: "");
+        Host.RunFrame(0.3f, click: "Monster IDs", field: "NPCID", text: "");
         Assert.Contains("1001 1002 1010 ", Host.Drawn);
     }
 
@@ -81,7 +67,7 @@ public class PlayZoneTests
     public void PanelCreatesNPCAtLeaderWithModelOverride()
     {
         OpenPanel(1);
-        Frame(click: "Create NPC", field: "NPCID", text: "100");
+        Host.RunFrame(0.3f, click: "Create NPC", field: "NPCID", text: "100");
         GSprite npc = ObjectsManager.Objects.Single();
         Assert.Equal(new[] { 400, 300 }, new[] { npc.cx, npc.cy });
         Assert.Equal("npc_guard.unity3d", npc.Model.name);
@@ -90,20 +76,24 @@ public class PlayZoneTests
 
         Host.Typed["NPCSType"] = ((int)GSpriteTypes.Monster).ToString();
         Host.Typed["U3dName"] = "monster_wolf.unity3d";
-        Frame(click: "Create NPC", field: "NPCID", text: "101");
+        Host.RunFrame(0.3f, click: "Create NPC", field: "NPCID", text: "101");
         Assert.Equal("monster_wolf.unity3d", ObjectsManager.Objects.Last().Model.name);
         Assert.Equal(GSpriteTypes.NPC, ObjectsManager.Objects.Last().SpriteType);
         Assert.Equal("npc_smith.unity3d", ConfigNPCs.GetNPCVOByID(101).ResName);
+
+        Host.Typed["NPCSType"] = ((int)GSpriteTypes.NPC).ToString();
+        Host.RunFrame(0.3f, click: "Create NPC", field: "U3dName", text: "monster_wolf");
+        Assert.Equal("npc_smith.unity3d", ObjectsManager.Objects.Last().Model.name);
     }
 
     [Fact]
     public void PanelToggleShowsCubesOnBlockedCellsOnly()
     {
         OpenPanel(1);
-        Frame(click: "Create NPC", field: "NPCID", text: "101");
+        Host.RunFrame(0.3f, click: "Create NPC", field: "NPCID", text: "101");
         OpenPanel(2);
-        Frame(click: "Blocked cells");
-        Frame(2.5f);
+        Host.RunFrame(0.3f, click: "Blocked cells");
+        Host.RunFrame(2.5f);
         Dictionary<int, GameObject> cubes = new Dictionary<int, GameObject>(TestGUIData.ZuDangPoints);
         Assert.Contains((4 << 16) + 3, cubes.Keys);
         Assert.Contains((-1 << 16) + 3, cubes.Keys);
@@ -111,8 +101,8 @@ public class PlayZoneTests
         Assert.DoesNotContain((5 << 16) + 3, cubes.Keys);
         Assert.Equal(4.5f, cubes[(4 << 16) + 3].transform.localPosition.x);
 
-        Frame(click: "Blocked cells");
-        Frame();
+        Host.RunFrame(0.3f, click: "Blocked cells");
+        Host.RunFrame(0.3f);
         Assert.Empty(TestGUIData.ZuDangPoints);
         Assert.DoesNotContain(GameObject.Live, cubes.ContainsValue);
     }
@@ -124,7 +114,7 @@ public class PlayZoneTests
         StringWriter output = new StringWriter();
         TextWriter console = Console.Out;
         Console.SetOut(output);
-        Frame(click: "View region");
+        Host.RunFrame(0.3f, click: "View region");
         Console.SetOut(console);
         int[] offsets = Regex.Matches(output.ToString(), @"-?\d+").Select(m => int.Parse(m.Value)).ToArray();
         int[] distances = offsets.Chunk(2).Select(cell => Math.Abs(cell[0]) + Math.Abs(cell[1])).ToArray();
@@ -154,7 +144,7 @@ public class PlayZoneTests
     {
         role.TaskDataList.Add(new TaskData { DbID = 11, DoingTaskID = 1 });
         OpenPanel(2);
-        Frame(click: "Run to task", field: "SetToTaskID", text: "3");
+        Host.RunFrame(0.3f, click: "Run to task", field: "SetToTaskID", text: "3");
         for (int taskID = 1; taskID < 3; taskID++)
         {
             TaskData taskData = role.TaskDataList.Single();
@@ -174,7 +164,7 @@ public class PlayZoneTests
         Assert.False(zone.OnTestModTask(3) || zone.OnTestCompTask(3) || zone.OnTestNewTask(3));
 
         role.TaskDataList.Single().DoingTaskVal1 = 1;
-        Frame(click: "Run to task", field: "SetToTaskID", text: "4");
+        Host.RunFrame(0.3f, click: "Run to task", field: "SetToTaskID", text: "4");
         Assert.Equal("SpriteCompleteTask:7:101:3:13:0", GameServer.Received.Last());
         Assert.False(zone.OnTestCompTask(5));
         Assert.False(zone.OnTestNewTask(4));
@@ -194,7 +184,7 @@ public class PlayZoneTests
     {
         role.GoodsDataList.AddRange(new[] { new GoodsData { Id = 501 }, new GoodsData { Id = 502 }, new GoodsData { Id = 503 } });
         OpenPanel(2);
-        Frame(click: "Destroy all goods");
+        Host.RunFrame(0.3f, click: "Destroy all goods");
         Assert.Equal(new[] { "SpriteOneKeyQuickSaleOut:7:2:501,502,503", "SpriteOneKeyQuickSaleOut:7:1:501,502,503" }, GameServer.Received);
     }
 
@@ -202,12 +192,12 @@ public class PlayZoneTests
     public void PanelFiresSkillsHundredTimesTenthOfSecondApart()
     {
         OpenPanel(4);
-        Frame(click: "Skill attack 10s", field: "SkillIDS", text: "1,2");
+        Host.RunFrame(0.3f, click: "Skill attack 10s", field: "SkillIDS", text: "1,2");
         List<float> tickTimes = new List<float>();
         for (int frame = 0; frame < 400; frame++)
         {
             int sent = GameServer.Received.Count;
-            Frame(1f / 32, click: frame == 100 ? "Skill attack 10s" : null);
+            Host.RunFrame(1f / 32, click: frame == 100 ? "Skill attack 10s" : null);
             if (GameServer.Received.Count > sent)
             {
                 tickTimes.Add(Time.fixedTime);
