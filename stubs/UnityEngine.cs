@@ -83,10 +83,26 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static int Abs(int value) { return Math.Abs(value); }
-        public static float Abs(float f) { return Math.Abs(f); }
+
+        public static float Cos(float f)
+        {
+            return (float)Math.Cos(f);
+        }
+
+        public static float Sin(float f)
+        {
+            return (float)Math.Sin(f);
+        }
+
+        public static int Abs(int value)
+        {
+            return Math.Abs(value);
+        }
+
+        public static float Abs(float f)
+        {
+            return Math.Abs(f);
+        }
     }
 
     public static class Time
@@ -114,9 +130,20 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-        public static void LogException(Exception exception) { Console.WriteLine(exception); }
+        public static void Log(object message)
+        {
+            Console.WriteLine(message);
+        }
+
+        public static void LogError(object message)
+        {
+            Console.WriteLine("Error: " + message);
+        }
+
+        public static void LogException(Exception exception)
+        {
+            Console.WriteLine(exception);
+        }
     }
 
     public static class Random
