@@ -592,7 +592,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
         sprite.VSName = sname;
 
-        sprite.ShowName = Global.FormatShowName(Global.Data.roleData);
+        sprite.ShowName = sname;
 
         sprite.Occupation = occupation;
 
