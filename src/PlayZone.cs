@@ -28,7 +28,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     {
         // Only the first space-separated token of TestGUIData.NPCID is used as the start ID; a
         // non-numeric or empty token gives 0 through SafeToInt32, so the scan then starts at ID 0.
-        int iRes = (TestGUIData.NPCID.Split(' ').Length > 0) ? LibExt.SafeToInt32(TestGUIData.NPCID.Split(' ')[0]) : 0;
+        int startID = (TestGUIData.NPCID.Split(' ').Length > 0) ? LibExt.SafeToInt32(TestGUIData.NPCID.Split(' ')[0]) : 0;
         int count = 0;
         List<int> NPCID = new List<int>();
 
@@ -36,7 +36,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         // candidates have been tried, so a sparse table can make this loop very long.
         for (int i = 0; i <= 10000000; ++i)
         {
-            int nNpcID = iRes + i;
+            int nNpcID = startID + i;
             if (type == GSpriteTypes.Monster)
             {
                 if (ConfigMonsters.MonsterXmlNode.ContainsKey(nNpcID) == true)
@@ -219,7 +219,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// </summary>
     public void SetTaskToComplete(int taskID)
     {
-        string goodsName = string.Empty;
+        string taskTitle = string.Empty;
 
         TaskData taskData = Global.GetTaskDataByID(taskID);
         TaskVO taskVO = ConfigTasks.GetTaskXmlNodeByID(taskID);
@@ -228,10 +228,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             int taskValue = taskVO.TargetNum1;
             if (taskValue > taskData.DoingTaskVal1)
             {
-                goodsName = taskVO.Title;
+                taskTitle = taskVO.Title;
                 // Sends the task title together with the target count from TargetNum1, so the
                 // server marks progress as full.
-                string content = string.Format("-settaskv {0} {1} 1 {2}", GetFormatRoleName(Global.Data.roleData), goodsName, taskValue);
+                string content = string.Format("-settaskv {0} {1} 1 {2}", GetFormatRoleName(Global.Data.roleData), taskTitle, taskValue);
                 SendGmMsg(content);
             }
             else
@@ -392,7 +392,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
         // Spreads the drops evenly on an ellipse around the leader; with 4 items the step is π/2,
         // and item i sits at angle step×(i+1).
-        float item = 2 * Mathf.PI / arrGoodsIDs.Length;
+        float angleStep = 2 * Mathf.PI / arrGoodsIDs.Length;
 
         for (int i = 0; i < arrGoodsIDs.Length; ++i)
         {
@@ -406,8 +406,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             goodsPackData.goodsPackID = ++autoID;
             // Leader positions are in cells, while pack coordinates are 100 times larger, and the
             // offsets are added in those larger units.
-            goodsPackData.toX = (int)(100 * LeaderInfo.LeaderPos.x + offset_x * Mathf.Cos(item * (i + 1)));
-            goodsPackData.toY = (int)(100 * LeaderInfo.LeaderPos.z + offset_y * Mathf.Sin(item * (i + 1)));
+            goodsPackData.toX = (int)(100 * LeaderInfo.LeaderPos.x + offset_x * Mathf.Cos(angleStep * (i + 1)));
+            goodsPackData.toY = (int)(100 * LeaderInfo.LeaderPos.z + offset_y * Mathf.Sin(angleStep * (i + 1)));
             goodsPackData.goodsID = Global.SafeConvertToInt32(arrGoodsIDs[i]);
             goodsPackData.goodsNum = count;
 
@@ -538,7 +538,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         // Start loads that model.
         GSpriteTypes type = (GSpriteTypes)(LibExt.SafeToInt32(TestGUIData.NPCSType));
         NPCInfoVO npcInfoVO = ConfigNPCs.GetNPCVOByID(npcId);
-        string RESNAME = npcInfoVO.ResName;
+        string resName = npcInfoVO.ResName;
         if (type == GSpriteTypes.Monster)
         {
             sprite.ExtensionID = npcInfoVO.ID;
@@ -557,7 +557,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         // model.
         sprite.Start();
         sprite.SpriteType = GSpriteTypes.NPC;
-        npcInfoVO.ResName = RESNAME;
+        npcInfoVO.ResName = resName;
         sprite.IsOpposition = false;
         // A source of -1,-1 appears to register the sprite as a new entry in the map grid at its
         // cell position.
@@ -636,7 +636,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     private void CalcViewRegion()
     {
         int roleX = (int)LeaderInfo.LeaderPos.x;
-        int RoleY = (int)LeaderInfo.LeaderPos.z;
+        int roleY = (int)LeaderInfo.LeaderPos.z;
 
         List<Point> viewPoints = new List<Point>();
 
@@ -653,7 +653,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     RaycastHit hitData;
                     if (Physics.Raycast(ray, out hitData, Mathf.Infinity))
                     {
-                        Point gridPoint = new Point((int)(hitData.point.x) - roleX, (int)hitData.point.z - RoleY);
+                        Point gridPoint = new Point((int)(hitData.point.x) - roleX, (int)hitData.point.z - roleY);
                         if (!viewPoints.Contains(gridPoint))
                         {
                             viewPoints.Add(gridPoint);
@@ -783,7 +783,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             mZhanMengLianSaiGloryhallPartWind = null;
         }
     }
-    private static void OnQuitGameSelected(object s0, DPSelectedItemEventArgs e0)
+    private static void OnQuitGameSelected(object sender, DPSelectedItemEventArgs e)
     {
         Application.Quit();
     }
@@ -809,9 +809,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
         }
     }
-    private static void OnZhanMengLianSaiEnterSelected(object x, DPSelectedItemEventArgs s)
+    private static void OnZhanMengLianSaiEnterSelected(object sender, DPSelectedItemEventArgs e)
     {
-        if (s.ID == 0)//退出
+        if (e.ID == 0)//退出
         {
             GameInstance.Game.SendZhanMengLianSaiCompetitionEnter((int)0);
         }
