@@ -29,7 +29,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         // Only the first space-separated token of TestGUIData.NPCID is used as the start ID; a
         // non-numeric or empty token gives 0 through SafeToInt32, so the scan then starts at ID 0.
         int startID = (TestGUIData.NPCID.Split(' ').Length > 0) ? LibExt.SafeToInt32(TestGUIData.NPCID.Split(' ')[0]) : 0;
-        int count = 0;
         List<int> NPCID = new List<int>();
 
         // Scans upward from the start ID until 50 matching IDs are found, or until 10,000,001
@@ -173,10 +172,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
                             if (null != testCube)
                             {
-                                testCube = (SpawnManager.Instantiate(testCube)) as GameObject;
+                                testCube = SpawnManager.Instantiate(testCube) as GameObject;
                                 // Adding 0.5 centres the cube on the cell; the fixed height of
                                 // 51.1 is used for every cell.
-                                testCube.transform.localPosition = new Vector3(newX * 1f + 0.5f, 51.1f, newY * 1f + 0.5f);
+                                testCube.transform.localPosition = new Vector3(newX + 0.5f, 51.1f, newY + 0.5f);
                                 TestGUIData.ZuDangPoints[posKey] = testCube;
                             }
                         }
@@ -452,8 +451,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 roleData.RoleString = elRole.ToString();
                 try
                 {
-                    string xmlString = roleData.RoleString;
-                    XElement xmlNode = XElement.Parse(xmlString);
+                    XElement xmlNode = XElement.Parse(roleData.RoleString);
                     if (null != xmlNode)
                     {
                         _AddFadeNPC(xmlNode, roleData.PosX, roleData.PosY, roleData.MapCode, roleData.Dir);
@@ -536,7 +534,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         int npcId = Global.GetXElementAttributeInt(npcXmlNode, "ID");
         // Temporarily gives the sprite the type and resource selected in the test panel, so that
         // Start loads that model.
-        GSpriteTypes type = (GSpriteTypes)(LibExt.SafeToInt32(TestGUIData.NPCSType));
+        GSpriteTypes type = (GSpriteTypes)LibExt.SafeToInt32(TestGUIData.NPCSType);
         NPCInfoVO npcInfoVO = ConfigNPCs.GetNPCVOByID(npcId);
         string resName = npcInfoVO.ResName;
         if (type == GSpriteTypes.Monster)
@@ -653,7 +651,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     RaycastHit hitData;
                     if (Physics.Raycast(ray, out hitData, Mathf.Infinity))
                     {
-                        Point gridPoint = new Point((int)(hitData.point.x) - roleX, (int)hitData.point.z - roleY);
+                        Point gridPoint = new Point((int)hitData.point.x - roleX, (int)hitData.point.z - roleY);
                         if (!viewPoints.Contains(gridPoint))
                         {
                             viewPoints.Add(gridPoint);
@@ -813,11 +811,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     {
         if (e.ID == 0)//退出
         {
-            GameInstance.Game.SendZhanMengLianSaiCompetitionEnter((int)0);
+            GameInstance.Game.SendZhanMengLianSaiCompetitionEnter(0);
         }
     }
     private static void OnAutoSelectTimeout(object s, DPSelectedItemEventArgs e)
     {
-        MUDebug.Log(new string[] { Global.GetLang("时间到,自动选择") + e.ID });
+        MUDebug.Log(Global.GetLang("时间到,自动选择") + e.ID);
     }
 }
